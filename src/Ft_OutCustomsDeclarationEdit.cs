@@ -7,9 +7,9 @@ using System.Data;
 using ZENLEREX.Win.Frm;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.UserControl;
-using ZENLEREX.Win.UserControl.GridInput;
-using ZENLEREX.Win.UserControl.GridQuery;
-using ZENLEREX.Win.UserControl.InputBox;
+using static ZENLEREX.Win.UserControl.GridInput;
+using static ZENLEREX.Win.UserControl.GridQuery;
+using static ZENLEREX.Win.UserControl.InputBox;
 using System.Drawing.Imaging;
 
 namespace ZENLEREX.Client.Ft

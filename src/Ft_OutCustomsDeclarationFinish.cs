@@ -126,7 +126,7 @@ namespace ZENLEREX.Client.Ft
                 DataSet OutEnterOutDataSet=new DataSet();
                 // On success, the entered finisher and date are copied back for the caller. On
                 // failure, the first message row of the "Exception" table is shown.
-                if (StaticVariable.sZENLEREXWebService.Execute(OutEnterInDataSet, ref OutEnterOutDataSet))
+                if (StaticVariable.sZENLEREXWebService.Execute(OutEnterInDataSet, out OutEnterOutDataSet))
                 {
                     sFinisher = FindControl("Finisher").Text.ToString().Trim();
                     sFinisherName = FindControl("FinisherName").Text.ToString().Trim();

@@ -1,0 +1,91 @@
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+using ZENLEREX.Win.Common;
+
+namespace ZENLEREX.Win.Frm
+{
+    /// <summary>
+    /// A dialog of inputs named by the styles data, whose OK turns them into a query condition.
+    /// </summary>
+    public class FrmQueryConditionInput : FrmBase
+    {
+        protected Button OkButton = new Button();
+        protected Button DefaultButton = new Button();
+        private readonly Label explain = new Label();
+        private Panel inputs;
+        private string stylesCode;
+        private bool stateExplain = true;
+
+        /// <summary>
+        /// The condition that OK built: a Name/Value row for each input that holds a value; null
+        /// until then.
+        /// </summary>
+        public DataTable QueryCondition;
+
+        /// <summary>
+        /// The condition that OK built, as the user reads it.
+        /// </summary>
+        public string TitleCondition = "";
+
+        public FrmQueryConditionInput()
+        {
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            OkButton.Text = "确定";
+            OkButton.Anchor = DefaultButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
+            OkButton.SetBounds(ClientSize.Width - 168, ClientSize.Height - 58, 76, 26);
+            DefaultButton.Text = "默认";
+            DefaultButton.Visible = false;
+            DefaultButton.SetBounds(ClientSize.Width - 84, ClientSize.Height - 58, 76, 26);
+            explain.Text = "带 * 的为必填项";
+            explain.Dock = DockStyle.Bottom;
+            explain.Height = 24;
+            Controls.AddRange(new Control[] { OkButton, DefaultButton, explain });
+        }
+
+        public string InputControlsStylesCode
+        {
+            get { return stylesCode; }
+            set
+            {
+                stylesCode = value;
+                inputs = CreateInputs(value, 1);
+                InputResume(inputs);
+            }
+        }
+
+        /// <summary>
+        /// Whether the line that explains the marks is shown.
+        /// </summary>
+        public bool StateExplain
+        {
+            get { return stateExplain; }
+            set { explain.Visible = stateExplain = value; }
+        }
+
+        protected void InputControlResume()
+        {
+            InputResume(inputs);
+        }
+
+        /// <summary>
+        /// Builds QueryCondition and TitleCondition from the inputs; false, with a message, while
+        /// a required input is empty.
+        /// </summary>
+        protected bool CreateQueryConditionString()
+        {
+            if (!InputValidity(inputs)) return false;
+            QueryCondition = AccessDataSet.CreatConditionTable();
+            TitleCondition = "";
+            foreach (Control input in Inputs(inputs))
+                if (InputValue(input).Trim() != "")
+                {
+                    QueryCondition.Rows.Add(input.Name, InputValue(input).Trim());
+                    TitleCondition += ((DataRow)input.Tag)["Caption"] + "：" + InputValue(input).Trim() + "  ";
+                }
+            return true;
+        }
+    }
+}
