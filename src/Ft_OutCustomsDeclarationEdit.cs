@@ -252,6 +252,7 @@ namespace ZENLEREX.Client.Ft
             // QuoteButton
             // 
             this.QuoteButton.DropDownMenu = this.QuoteMenu;
+            this.QuoteButton.Style = System.Windows.Forms.ToolBarButtonStyle.DropDownButton;
             this.QuoteButton.ImageIndex = 16;
             this.QuoteButton.Tag = "QuoteButton";
             this.QuoteButton.Text = "引用";
@@ -700,41 +701,15 @@ namespace ZENLEREX.Client.Ft
             }
             else
             {
-                DataSet myDataSet = (new ZENLEREX.Win.Common.AccessDataSet()).CreatInDataSet("Ft_OutCustomsDeclaration_Finish");
-                DataTable myQueryCondition = new DataTable("QueryCondition");
-                myQueryCondition.Columns.Add("Name");
-                myQueryCondition.Columns.Add("Value");
-
-                DataRow myNewRow = myQueryCondition.NewRow();
-                myNewRow["Name"] = "CustomsDeclarationMainID";
-                myNewRow["Value"] = this.FindControl("CustomsDeclarationMainID").Text.ToString().Trim();
-                myQueryCondition.Rows.Add(myNewRow);
-                myNewRow = myQueryCondition.NewRow();
-                myNewRow["Name"] = "BillType";
-                myNewRow["Value"] = this.FindControl("BillType").Text.ToString().Trim();
-                myQueryCondition.Rows.Add(myNewRow);
-
-                myNewRow = myQueryCondition.NewRow();
-                myNewRow["Name"] = "Finisher";
-                myNewRow["Value"] = StaticVariable.OperationUserCode;
-                myQueryCondition.Rows.Add(myNewRow);
-                myNewRow = myQueryCondition.NewRow();
-                myNewRow["Name"] = "FinishDate";
-                myNewRow["Value"] = StaticVariable.NewDateTime.ToShortDateString();
-                myQueryCondition.Rows.Add(myNewRow);
-
-                myDataSet.Tables.Add(myQueryCondition);
-
-                DataSet myResultDataSet = new DataSet();
-                if (StaticVariable.sZENLEREXWebService.Execute(myDataSet, out myResultDataSet))
+                Ft_OutCustomsDeclarationFinish frm = new Ft_OutCustomsDeclarationFinish();
+                frm.sCustomsDeclarationMainID = this.FindControl("CustomsDeclarationMainID").Text.ToString().Trim();
+                frm.sBillType = this.FindControl("BillType").Text.ToString().Trim();
+                frm.ShowDialog();
+                if (frm.sFinisher != null)
                 {
-                    this.FindControl("Finisher").Text = StaticVariable.OperationUserCode;
-                    this.FindControl("FinisherName").Text = StaticVariable.OperationUserName;
-                    this.FindControl("FinishDate").Text = StaticVariable.NewDateTime.ToShortDateString();
-                }
-                else
-                {
-                    MessageWindow.Show(myResultDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    this.FindControl("Finisher").Text = frm.sFinisher;
+                    this.FindControl("FinisherName").Text = frm.sFinisherName;
+                    this.FindControl("FinishDate").Text = frm.sFinishDate;
                 }
                 ToolStateData();
                 BrowseOperation();

@@ -90,17 +90,19 @@ namespace ZENLEREX.WebService
             }
         }
 
-        /// <summary>The stored table of that name; made in the shape of the given table when absent.</summary>
+        /// <summary>The stored table of that name, with the columns of the given table added.</summary>
         private DataTable Table(string name, DataTable shape)
         {
             if (!data.Tables.Contains(name))
             {
-                DataTable table = shape == null ? new DataTable(name) : shape.Clone();
-                table.TableName = name;
-                if (!table.Columns.Contains(Key) && name.EndsWith("Table")) table.Columns.Add(Key);
-                data.Tables.Add(table);
+                data.Tables.Add(name);
+                if (name.EndsWith("Table")) data.Tables[name].Columns.Add(Key);
             }
-            return data.Tables[name];
+            DataTable table = data.Tables[name];
+            if (shape != null)
+                foreach (DataColumn column in shape.Columns)
+                    if (!table.Columns.Contains(column.ColumnName)) table.Columns.Add(column.ColumnName, column.DataType);
+            return table;
         }
 
         /// <summary>

@@ -34,11 +34,11 @@ namespace ZENLEREX.Win.Frm
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
             OkButton.Text = "确定";
-            OkButton.Anchor = DefaultButton.Anchor = AnchorStyles.Bottom | AnchorStyles.Right;
-            OkButton.SetBounds(ClientSize.Width - 168, ClientSize.Height - 58, 76, 26);
+            OkButton.Anchor = DefaultButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+            OkButton.SetBounds(ClientSize.Width - 84, 8, 76, 26);
             DefaultButton.Text = "默认";
             DefaultButton.Visible = false;
-            DefaultButton.SetBounds(ClientSize.Width - 84, ClientSize.Height - 58, 76, 26);
+            DefaultButton.SetBounds(ClientSize.Width - 84, 40, 76, 26);
             explain.Text = "带 * 的为必填项";
             explain.Dock = DockStyle.Bottom;
             explain.Height = 24;
