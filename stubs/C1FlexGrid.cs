@@ -1,6 +1,6 @@
 // Stand-in for the commercial C1.Win.C1FlexGrid grid, which no registry here serves: only the
 // members this program calls, on the Windows Forms DataGridView. As on the real grid, row numbers
-// count the fixed header row, and a cell of a data-bound row reads and writes that DataRow.
+// count the fixed header row.
 using System;
 using System.Data;
 using System.Windows.Forms;
@@ -42,17 +42,10 @@ namespace C1.Win.C1FlexGrid
         {
             get
             {
-                DataRow data = DataRowAt(row);
-                object value = data != null && data.Table.Columns.Contains(columnName) ? data[columnName] : null;
+                object value = ((DataGridView)this).Rows[row - rows.Fixed].Cells[columnName].Value;
                 return value == DBNull.Value ? null : value;
             }
-            set { DataRowAt(row)[columnName] = value ?? DBNull.Value; }
-        }
-
-        private DataRow DataRowAt(int row)
-        {
-            DataRowView view = ((DataGridView)this).Rows[row - rows.Fixed].DataBoundItem as DataRowView;
-            return view == null ? null : view.Row;
+            set { ((DataGridView)this).Rows[row - rows.Fixed].Cells[columnName].Value = value; }
         }
 
         protected override void OnCurrentCellChanged(EventArgs e)

@@ -27,20 +27,49 @@ static class Ui
         Ft_OutCustomsDeclarationList list = (Ft_OutCustomsDeclarationList)Program.Start(user, file);
         list.Show();
         Pump();
+        if (watchdog != null) watchdog.Dispose();
+        watchdog = new Timer();
+        watchdog.Interval = 1000;
+        watchdog.Tick += Watch;
+        watchdog.Start();
         return list;
+    }
+
+    static Timer watchdog;
+    static Form top;
+    static readonly Stopwatch topSince = new Stopwatch();
+    static string stuck;
+
+    /// <summary>Closes a modal form that no test step answered for 10 seconds, so that no test hangs.</summary>
+    static void Watch(object sender, EventArgs e)
+    {
+        Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.Modal);
+        if (form != top)
+        {
+            top = form;
+            topSince.Restart();
+        }
+        else if (form != null && topSince.ElapsedMilliseconds > 10000)
+        {
+            stuck = form.GetType().Name + " " + form.Text + " " + (form.GetType().Name == "MessageBoxForm" ? Field<string>(form, "msgbox_text") : "");
+            form.Close();
+            topSince.Restart();
+        }
     }
 
     /// <summary>Stores a declaration on the server, as an earlier session of the program did.</summary>
     public static void Store(string id, string customer, string billDate, params decimal[] quantities)
     {
         DataTable main = new DataTable("MainTable");
-        foreach (string c in new[] { "CustomsDeclarationMainID", "CustomsDeclarationCode", "CompanyID", "BillDate", "CustomerID", "BillType", "Checker", "CheckerName", "Finisher", "FinisherName" })
+        foreach (string c in new[] { "CustomsDeclarationMainID", "CustomsDeclarationCode", "CompanyID", "BillDate", "CustomerID", "BillType",
+            "Checker", "CheckerName", "CheckDate", "Finisher", "FinisherName", "FinishDate", "CustomsNumber", "FtDate" })
             main.Columns.Add(c);
-        main.Rows.Add(id, "CD-" + id, "01", billDate, customer, "1", "", "", "", "");
+        main.Rows.Add(id, "CD-" + id, "01", billDate, customer, "1");
         DataTable lines = new DataTable("DetailTable");
         lines.Columns.Add("ProductCode");
         lines.Columns.Add("Quantity", typeof(decimal));
-        foreach (decimal q in quantities) lines.Rows.Add("P-" + q, q);
+        lines.Columns.Add("TaxUnitPrice", typeof(decimal));
+        foreach (decimal q in quantities) lines.Rows.Add("P-" + q, q, 1m);
         DataSet result;
         Assert.True(AccessDataSet.Execute("Ft_OutCustomsDeclaration_Insert", out result, main, lines));
     }
@@ -64,6 +93,14 @@ static class Ui
             .Invoke(bar, new object[] { new ToolBarButtonClickEventArgs(Button(form, tag)) });
     }
 
+    /// <summary>Selects a row of the list's grid and double-clicks it.</summary>
+    public static void DoubleClick(Form list, int row)
+    {
+        DataGridView grid = Grid(list);
+        grid.CurrentCell = grid[0, row];
+        typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(grid, new object[] { EventArgs.Empty });
+    }
+
     public static void ClickButton(Form form, string text)
     {
         AllControls(form).OfType<Button>().Single(b => b.Text == text).PerformClick();
@@ -72,6 +109,9 @@ static class Ui
     /// <summary>Types keys (xdotool names, such as ctrl+f) into the form.</summary>
     public static void Key(Form form, string keys)
     {
+        form.Activate();
+        Grid(form).Focus();
+        Pump(100);
         Process.Start("xdotool", "windowfocus --sync " + form.Handle.ToInt64()).WaitForExit();
         Process.Start("xdotool", "key " + keys).WaitForExit();
         Pump(300);
@@ -129,6 +169,12 @@ static class Ui
         timer.Stop();
         timer.Dispose();
         if (error != null) ExceptionDispatchInfo.Capture(error).Throw();
+        if (stuck != null)
+        {
+            string text = stuck;
+            stuck = null;
+            throw new TimeoutException("left open: " + text);
+        }
     }
 
     public static void Modal<T>(Action open, Action<T> act) where T : Form
@@ -155,7 +201,7 @@ static class Ui
     {
         GridInput grid = AllControls(form).OfType<GridInput>().First();
         grid.Focus();
-        grid.CurrentCell = grid[column, row];
+        grid.CurrentCell = grid[grid.Columns[column].Index, row];
         grid.BeginEdit(true);
         grid.EditingControl.Text = Convert.ToString(value);
         grid.EndEdit();

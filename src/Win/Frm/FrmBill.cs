@@ -148,7 +148,7 @@ namespace ZENLEREX.Win.Frm
                     row[input.Name] = InputValue(input);
                 }
                 main.Rows.Add(row);
-                DataTable lines = grid.GridDataSource.Copy();
+                DataTable lines = grid.GridDataSource;
                 lines.TableName = "DetailTable";
                 bill.Tables.Add(lines);
                 return bill;
