@@ -80,6 +80,15 @@ namespace ZENLEREX.Win.Frm
             Controls.AddRange(new Control[] { grid, toolBarBase });
         }
 
+        /// <summary>
+        /// Without toolbar art the buttons take the size of their text.
+        /// </summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            if (imageListBase.Images.Count == 0) toolBarBase.ButtonSize = System.Drawing.Size.Empty;
+            base.OnLoad(e);
+        }
+
         public string InputTextStylesCode
         {
             get { return stylesCode; }
