@@ -131,7 +131,6 @@ public class EditTests
         Ui.Modal<Ft_OutCustomsDeclarationEdit>(() => Ui.Click(list, "AddButton"), edit =>
         {
             Ui.Click(edit, "QuitButton");
-            Ui.Type(edit, "CustomsDeclarationMainID", "");
             Assert.Equal("当前无可操作的单据！", Ui.Message(() => Ui.Click(edit, "UpdateButton")));
             Assert.Equal("当前无可操作的单据！", Ui.Message(() => Ui.Click(edit, "DelButton")));
             Assert.Equal(2, edit.OperationState);

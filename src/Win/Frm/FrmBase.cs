@@ -66,6 +66,17 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
+        /// A condition of a Name/Value row for each input of the panel that holds a value.
+        /// </summary>
+        protected static DataTable InputCondition(Panel panel)
+        {
+            DataTable condition = AccessDataSet.CreatConditionTable();
+            foreach (Control input in Inputs(panel))
+                if (InputValue(input).Trim() != "") condition.Rows.Add(input.Name, InputValue(input).Trim());
+            return condition;
+        }
+
+        /// <summary>
         /// Puts each input of the panel back to its default: its style's value, or the signed-in
         /// user (@UserCode), that user's name (@UserName) or today (@Today).
         /// </summary>

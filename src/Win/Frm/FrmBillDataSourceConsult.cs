@@ -84,11 +84,8 @@ namespace ZENLEREX.Win.Frm
         /// </summary>
         private void QueryOperation()
         {
-            DataTable condition = AccessDataSet.CreatConditionTable();
-            foreach (Control input in Inputs(inputs))
-                if (InputValue(input).Trim() != "") condition.Rows.Add(input.Name, InputValue(input).Trim());
             DataSet result;
-            if (AccessDataSet.Execute(ServerQueryOperationObjectCode, out result, condition))
+            if (AccessDataSet.Execute(ServerQueryOperationObjectCode, out result, InputCondition(inputs)))
                 sourceGrid.DataSource = result.Tables[QueryReturnTableName];
             else
                 MessageWindow.Show(AccessDataSet.ExceptionMessage(result), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);

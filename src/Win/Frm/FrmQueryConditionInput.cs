@@ -77,14 +77,10 @@ namespace ZENLEREX.Win.Frm
         protected bool CreateQueryConditionString()
         {
             if (!InputValidity(inputs)) return false;
-            QueryCondition = AccessDataSet.CreatConditionTable();
+            QueryCondition = InputCondition(inputs);
             TitleCondition = "";
-            foreach (Control input in Inputs(inputs))
-                if (InputValue(input).Trim() != "")
-                {
-                    QueryCondition.Rows.Add(input.Name, InputValue(input).Trim());
-                    TitleCondition += ((DataRow)input.Tag)["Caption"] + "：" + InputValue(input).Trim() + "  ";
-                }
+            foreach (DataRow row in QueryCondition.Rows)
+                TitleCondition += ((DataRow)FindControl(row["Name"].ToString()).Tag)["Caption"] + "：" + row["Value"] + "  ";
             return true;
         }
     }
