@@ -64,16 +64,16 @@ public class EditTests
         Ui.Modal<Ft_OutCustomsDeclarationEdit>(() => Ui.Click(list, "AddButton"), edit =>
         {
             Ui.Type(edit, "CustomerID", "C009");
-            Enter(edit, 0, "P1", 3m, 1.005m);
+            Enter(edit, 0, "P1", 1m, 2.345m);
             Ui.Edit(edit, 0, "AccRate", 2m);
             Ui.Edit(edit, 0, "ForeignCurrCode", "USD");
             Enter(edit, 1, "P2", 2m, 0.5m);
             GridInput lines = Ui.Lines(edit);
-            Assert.Equal(3.02m, lines[1, "WholeMoney"]);
-            Assert.Equal(6.04m, lines[1, "WholeMoneyCap"]);
+            Assert.Equal(2.35m, lines[1, "WholeMoney"]);
+            Assert.Equal(4.70m, lines[1, "WholeMoneyCap"]);
             Assert.Equal(1.00m, lines[2, "WholeMoney"]);
             Assert.Null(lines[2, "WholeMoneyCap"]);
-            Assert.Equal("金额 4.02", lines.Columns["WholeMoney"].HeaderText);
+            Assert.Equal("金额 3.35", lines.Columns["WholeMoney"].HeaderText);
             Ui.Key(edit, "F6");
             Assert.Equal(2, edit.OperationState);
         });
