@@ -36,6 +36,7 @@ namespace ZENLEREX.Win.Frm
                 label.SetBounds(8 + i % columns * 230, 8 + i / columns * 28, 84, 22);
                 Control input = styles[i]["Type"].ToString() == "C" ? (Control)new InputComboBox(styles[i]) : new InputBox(styles[i]);
                 input.SetBounds(96 + i % columns * 230, 8 + i / columns * 28, 130, 22);
+                input.Enabled = !CommonProcess.Flag(styles[i], "L");
                 panel.Controls.Add(label);
                 panel.Controls.Add(input);
             }

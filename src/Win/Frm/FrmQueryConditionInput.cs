@@ -34,15 +34,23 @@ namespace ZENLEREX.Win.Frm
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
             StartPosition = FormStartPosition.CenterParent;
             OkButton.Text = "确定";
-            OkButton.Anchor = DefaultButton.Anchor = AnchorStyles.Top | AnchorStyles.Right;
-            OkButton.SetBounds(ClientSize.Width - 84, 8, 76, 26);
+            OkButton.SetBounds(0, 8, 76, 26);
             DefaultButton.Text = "默认";
             DefaultButton.Visible = false;
-            DefaultButton.SetBounds(ClientSize.Width - 84, 40, 76, 26);
+            DefaultButton.SetBounds(0, 40, 76, 26);
             explain.Text = "带 * 的为必填项";
             explain.Dock = DockStyle.Bottom;
             explain.Height = 24;
             Controls.AddRange(new Control[] { OkButton, DefaultButton, explain });
+        }
+
+        /// <summary>
+        /// The buttons stand at the right of the inputs.
+        /// </summary>
+        protected override void OnLoad(System.EventArgs e)
+        {
+            OkButton.Left = DefaultButton.Left = ClientSize.Width - 84;
+            base.OnLoad(e);
         }
 
         public string InputControlsStylesCode
