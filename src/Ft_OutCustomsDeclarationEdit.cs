@@ -967,8 +967,8 @@ namespace ZENLEREX.Client.Ft
                 case "CloseButton":	// 关封按钮
                 case "OpenButton":	// 开封按钮
                     return CommonFunction.Security(CloseSecurity);
-                case "ReturnButton":	// 回执按钮
-                case "UnReturnButton":	// 未回执按钮
+                case "FinishButton":	// 完成按钮
+                case "UnFinishButton":	// 弃完按钮
                     return CommonFunction.Security(CompleteSecurity);
             }
 

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -83,7 +84,7 @@ public class StateTests
     }
 
     [Fact]
-    public void AUserWithoutTheCheckRightIsToldAndNothingChanges()
+    public void AUserWithoutTheCheckOrFinishRightIsToldAndNothingChanges()
     {
         var list = EditTests.QueriedList("clerk");
         EditTests.Browse(list, 0, edit =>
@@ -92,6 +93,14 @@ public class StateTests
             Assert.Equal("", Ui.Text(edit, "Checker"));
             Ui.Click(edit, "UpdateButton");
             Assert.Equal(1, edit.OperationState);
+        });
+        DataSet result;
+        Assert.True(AccessDataSet.Execute("Ft_OutCustomsDeclaration_Check", out result, AccessDataSet.CreatConditionTable("CustomsDeclarationMainID", "A2", "Checker", "admin")));
+        EditTests.Browse(list, 1, edit =>
+        {
+            Assert.True(Ui.Button(edit, "FinishButton").Enabled);
+            Assert.Equal("您没有此项操作的权限！", Ui.Message(() => Ui.Click(edit, "FinishButton")));
+            Assert.Equal("", Ui.Text(edit, "Finisher"));
         });
         list.Close();
     }
