@@ -332,8 +332,7 @@ namespace ZENLEREX.Client.Ft
                 case Keys.F:
                     if ((Control.ModifierKeys & Keys.Control) == Keys.Control)
 					{
-                        // Ctrl+F is gated on the browse button's enabled state.
-                        if (BrowseButton.Enabled) this.QueryButtonOperation(true);
+                        if (QueryButton.Enabled) this.QueryButtonOperation(true);
 					}
 					break;  
                 case Keys.C:
