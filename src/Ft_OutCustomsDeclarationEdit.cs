@@ -8,9 +8,6 @@ using ZENLEREX.Win.Frm;
 using ZENLEREX.Win.Common;
 using ZENLEREX.Win.UserControl;
 using static ZENLEREX.Win.UserControl.GridInput;
-using static ZENLEREX.Win.UserControl.GridQuery;
-using static ZENLEREX.Win.UserControl.InputBox;
-using System.Drawing.Imaging;
 
 namespace ZENLEREX.Client.Ft
 {

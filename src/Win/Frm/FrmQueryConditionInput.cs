@@ -1,6 +1,5 @@
 using System.Data;
 using System.Windows.Forms;
-using ZENLEREX.Win.Common;
 
 namespace ZENLEREX.Win.Frm
 {
