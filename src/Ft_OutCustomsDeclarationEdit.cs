@@ -327,7 +327,7 @@ namespace ZENLEREX.Client.Ft
         {
             switch (OperationState)
             {
-                case 0:
+                case DataEditOperationType.Builder:
                     {
                         AddButton.Enabled = false; // 新增按钮不可用
                         UpdateButton.Enabled = false;  //修改按钮不可用
@@ -367,7 +367,7 @@ namespace ZENLEREX.Client.Ft
                         UnFinishButton.Enabled = false;
                         break;
                     }
-                case 2:
+                case DataEditOperationType.Modify:
                     {
                         if (QueryState == 0)
                         {
@@ -467,7 +467,7 @@ namespace ZENLEREX.Client.Ft
             }
             else
             {
-                if (OperationState == 2)
+                if (OperationState == DataEditOperationType.Modify)
                     this.BillInputControlResume();
                 if (myDataSet != null)
                     MessageWindow.Show(myDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -484,11 +484,11 @@ namespace ZENLEREX.Client.Ft
             DataSet myDataSetBE = this.GetBillData;
             switch (OperationState)
             {
-                case 0:
+                case DataEditOperationType.Builder:
                     {
                         if (this.SaveOperation(this.ServerInsertOperationObjectCode, myDataSetBE, out myDataSet))
                         {
-                            this.OperationState = 2;
+                            this.OperationState = DataEditOperationType.Modify;
                         }
                         else
                         {
@@ -500,7 +500,7 @@ namespace ZENLEREX.Client.Ft
                     {
                         if (this.SaveOperation(this.ServerUpdateOperationObjectCode, myDataSetBE, out myDataSet))
                         {
-                            this.OperationState = 2;
+                            this.OperationState = DataEditOperationType.Modify;
                         }
                         else
                         {
@@ -614,7 +614,7 @@ namespace ZENLEREX.Client.Ft
         /// </summary>
         private void QuitButtonOperation()
         {
-            this.OperationState = 2;
+            this.OperationState = DataEditOperationType.Modify;
             this.BillInputControlResume();
             if (QueryCondition != null)
             {
@@ -816,7 +816,7 @@ namespace ZENLEREX.Client.Ft
             switch (e.Button.Tag.ToString())
             {
                 case "AddButton":	// 新增按钮
-                    this.OperationState = 0;
+                    this.OperationState = DataEditOperationType.Builder;
                     break;
 
                 case "UpdateButton":	// 修改
@@ -871,7 +871,7 @@ namespace ZENLEREX.Client.Ft
         private void Ft_OutCustomsDeclarationEdit_Load(object sender, System.EventArgs e)
         {
             ToolState();
-            if (OperationState == 2 || Copy == true)
+            if (OperationState == DataEditOperationType.Modify || Copy == true)
             {
                 BrowseOperation();
                 Copy = false;
@@ -895,7 +895,7 @@ namespace ZENLEREX.Client.Ft
                     if (AddButton.Enabled)
                     {
                         if (!SecurityOperation(sender, AddButton.Tag.ToString())) return;
-                        this.OperationState = 0;
+                        this.OperationState = DataEditOperationType.Builder;
                     }
                     break;
 
@@ -978,12 +978,12 @@ namespace ZENLEREX.Client.Ft
         private void Ft_OutCustomsDeclarationEdit_OperationStateChange(object sender, System.EventArgs e)
         {
             this.ToolState();
-            if (OperationState == 0)
+            if (OperationState == DataEditOperationType.Builder)
             {
                 this.GetBillIdCodeOperation();
             }
 
-            if (OperationState == 2)
+            if (OperationState == DataEditOperationType.Modify)
             {
                 ToolStateData();
             }

@@ -9,7 +9,7 @@ namespace ZENLEREX.Win.Frm
 {
     /// <summary>
     /// A bill form: a toolbar, the header inputs and a grid of lines, named by the styles data,
-    /// in one of three states (0 add, 1 modify, 2 browse), stored through the server.
+    /// in one of three states (Builder adds, 1 edits, Modify browses), stored through the server.
     /// </summary>
     public class FrmBill : FrmBase
     {
@@ -18,7 +18,7 @@ namespace ZENLEREX.Win.Frm
         private readonly GridInput grid = new GridInput();
         private Panel inputs = new Panel();
         private string stylesCode;
-        private int operationState = 2;
+        private int operationState = DataEditOperationType.Modify;
         private object changedInput;
 
         public string BillCodeObjectCode = "";
@@ -115,8 +115,8 @@ namespace ZENLEREX.Win.Frm
         }
 
         /// <summary>
-        /// 0 add, 1 modify, 2 browse. A change opens or closes the inputs, empties them for a new
-        /// bill, and raises OperationStateChange.
+        /// Builder adds, 1 edits, Modify browses. A change opens or closes the inputs, empties them
+        /// for a new bill, and raises OperationStateChange.
         /// </summary>
         public int OperationState
         {
@@ -125,7 +125,7 @@ namespace ZENLEREX.Win.Frm
             {
                 if (value == operationState) return;
                 operationState = value;
-                if (value == 0) BillInputControlResume();
+                if (value == DataEditOperationType.Builder) BillInputControlResume();
                 EditState();
                 if (OperationStateChange != null) OperationStateChange(this, EventArgs.Empty);
             }
@@ -133,7 +133,7 @@ namespace ZENLEREX.Win.Frm
 
         private void EditState()
         {
-            bool browse = operationState == 2;
+            bool browse = operationState == DataEditOperationType.Modify;
             foreach (Control input in Inputs(inputs))
                 input.Enabled = !browse && !CommonProcess.Flag(input.Tag, "L");
             foreach (DataGridViewColumn column in grid.Columns)
