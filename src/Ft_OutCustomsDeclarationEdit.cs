@@ -740,7 +740,7 @@ namespace ZENLEREX.Client.Ft
 
                 myDataSet.Tables.Add(myQueryCondition);
 
-                DataSet myResultDataSet = new DataSet();
+                DataSet myResultDataSet;
                 if (StaticVariable.sZENLEREXWebService.Execute(myDataSet, out myResultDataSet))
                 {
                     this.FindControl("Finisher").Text = "";

@@ -71,11 +71,9 @@ namespace ZENLEREX.Client.Ft
             // When the condition check fails, nothing is sent and the dialog stays open.
             if (CreateQueryConditionString() == true)
             {
-                AccessDataSet lclass = new AccessDataSet();
-
                 // The request dataset is created for this operation code, and the name/value table
                 // below is added to it.
-                DataSet OutEnterInDataSet = lclass.CreatInDataSet("Ft_OutCustomsDeclaration_Finish");
+                DataSet OutEnterInDataSet = new AccessDataSet().CreatInDataSet("Ft_OutCustomsDeclaration_Finish");
 
                 // Each field goes in as one Name/Value row. The row names are the keys the service
                 // reads.
@@ -123,7 +121,7 @@ namespace ZENLEREX.Client.Ft
 
 
                  OutEnterInDataSet.Tables.Add(OperationTableIn);
-                DataSet OutEnterOutDataSet=new DataSet();
+                DataSet OutEnterOutDataSet;
                 // On success, the entered finisher and date are copied back for the caller. On
                 // failure, the first message row of the "Exception" table is shown.
                 if (StaticVariable.sZENLEREXWebService.Execute(OutEnterInDataSet, out OutEnterOutDataSet))
