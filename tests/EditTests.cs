@@ -3,6 +3,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Client.Ft;
+using ZENLEREX.Win.Common;
 using ZENLEREX.Win.UserControl;
 
 public class EditTests
@@ -39,7 +40,7 @@ public class EditTests
         string first = null;
         Ui.Modal<Ft_OutCustomsDeclarationEdit>(() => Ui.Click(list, "AddButton"), edit =>
         {
-            Assert.Equal(0, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Builder, edit.OperationState);
             first = Ui.Text(edit, "CustomsDeclarationMainID");
             Assert.Equal("016231000001", first);
             Assert.Equal(DateTime.Today.ToString("yyMM") + "010001", Ui.Text(edit, "CustomsDeclarationCode"));
@@ -51,7 +52,7 @@ public class EditTests
             Assert.Equal("016231000002", Ui.Text(edit, "CustomsDeclarationMainID"));
             Ui.Click(edit, "QuitButton");
             Ui.Key(edit, "F5");
-            Assert.Equal(0, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Builder, edit.OperationState);
             Assert.Equal("016231000003", Ui.Text(edit, "CustomsDeclarationMainID"));
         });
         list.Close();
@@ -75,7 +76,7 @@ public class EditTests
             Assert.Null(lines[2, "WholeMoneyCap"]);
             Assert.Equal("金额 3.35", lines.Columns["WholeMoney"].HeaderText);
             Ui.Key(edit, "F6");
-            Assert.Equal(2, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Modify, edit.OperationState);
         });
         Ui.Modal<Ft_OutCustomsDeclarationQc>(() => Ui.Click(list, "QueryButton"), qc => Ui.ClickButton(qc, "确定"));
         Assert.Equal("C009", list.QueryReturnTable.Rows[0]["CustomerID"]);
@@ -97,7 +98,7 @@ public class EditTests
             Ui.Edit(edit, 0, "Quantity", 1m);
             Ui.Edit(edit, 0, "TaxUnitPrice", 1m);
             Assert.Equal("单据日期不是有效的日期！", Ui.Message(() => Ui.Click(edit, "SaveButton")));
-            Assert.Equal(0, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Builder, edit.OperationState);
         });
         list.Close();
     }
@@ -118,7 +119,7 @@ public class EditTests
             Ui.Click(edit, "UpdateButton");
             Ui.Type(edit, "CustomerID", "C020");
             Ui.Click(edit, "SaveButton");
-            Assert.Equal(2, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Modify, edit.OperationState);
         });
         Browse(list, 1, edit => Assert.Equal("C020", Ui.Text(edit, "CustomerID")));
         list.Close();
@@ -133,7 +134,7 @@ public class EditTests
             Ui.Click(edit, "QuitButton");
             Assert.Equal("当前无可操作的单据！", Ui.Message(() => Ui.Click(edit, "UpdateButton")));
             Assert.Equal("当前无可操作的单据！", Ui.Message(() => Ui.Click(edit, "DelButton")));
-            Assert.Equal(2, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Modify, edit.OperationState);
         });
         list.Close();
     }
@@ -146,13 +147,13 @@ public class EditTests
         Ui.Grid(list).CurrentCell = Ui.Grid(list)[0, 1];
         Ui.Modal<Ft_OutCustomsDeclarationEdit>(() => Ui.Key(list, "ctrl+c"), edit =>
         {
-            Assert.Equal(0, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Builder, edit.OperationState);
             Assert.Equal("016231000001", Ui.Text(edit, "CustomsDeclarationMainID"));
             Assert.Equal("C002", Ui.Text(edit, "CustomerID"));
             Assert.Equal("", Ui.Text(edit, "Checker"));
             Assert.Equal(2, Ui.Lines(edit).GridDataSource.Rows.Count);
             Ui.Click(edit, "SaveButton");
-            Assert.Equal(2, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Modify, edit.OperationState);
         });
         Ui.Click(list, "RefreshButton");
         Assert.Equal(new[] { "A1", "A2", "A3", "016231000001" }, list.QueryReturnTable.Rows.Cast<System.Data.DataRow>().Select(r => r[0].ToString()));

@@ -1,6 +1,7 @@
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Client.Ft;
+using ZENLEREX.Win.Common;
 
 public class QuoteTests
 {
@@ -32,7 +33,7 @@ public class QuoteTests
             Assert.Equal("2", Ui.Text(edit, "BillType"));
             Assert.Equal("P-200", Ui.Lines(edit).GridDataSource.Rows[0]["ProductCode"]);
             Ui.Click(edit, "SaveButton");
-            Assert.Equal(2, edit.OperationState);
+            Assert.Equal(DataEditOperationType.Modify, edit.OperationState);
         });
         Ui.Modal<Ft_OutCustomsDeclarationQc>(() => Ui.Click(list, "QueryButton"), qc => Ui.ClickButton(qc, "确定"));
         EditTests.Browse(list, 0, edit =>
