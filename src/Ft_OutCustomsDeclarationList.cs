@@ -241,14 +241,14 @@ namespace ZENLEREX.Client.Ft
 
             if (bShowDialog)
             {
-                Ft_OutCustomsDeclarationQc formEdit = new Ft_OutCustomsDeclarationQc();
-                formEdit.ShowDialog();
-                if (formEdit.QueryCondition != null)
+                Ft_OutCustomsDeclarationQc formQuery = new Ft_OutCustomsDeclarationQc();
+                formQuery.ShowDialog();
+                if (formQuery.QueryCondition != null)
                 {
-                    QueryCondition = formEdit.QueryCondition;//获取记录行的查询关建字
+                    QueryCondition = formQuery.QueryCondition;//获取记录行的查询关建字
                     CommonProcess cp = new CommonProcess();
                     // Shows the readable condition text in the title bar.
-                    cp.BrowseRowData(TitleBar, "QueryCondition", formEdit.TitleCondition);
+                    cp.BrowseRowData(TitleBar, "QueryCondition", formQuery.TitleCondition);
                     if (QueryCondition != null)
                     {
                         this.QueryOperation();
